@@ -404,6 +404,7 @@ namespace Athletics
         private void btI_YE_Click(object sender, System.EventArgs e)
         {
             panInfo.SendToBack();
+            SaveLog_Result();
             // The result line is updated only when exactly one of the foul/event flags is set. If
             // both or neither are set, the text is left as it was.
             if (Foul_S && !Event_S)

@@ -24,6 +24,7 @@ namespace Athletics
             a.p_log = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase); // return 'file:\'
             //*RETURNS folded without 'file:\'
             a.p_log = a.p_log.Replace("file:\\", "");
+            a.p_log = a.p_log.Replace("file:", "").Replace('/', '\\');
             // p_exe is the exe folder with a trailing backslash; the ini, key and language file
             // names are appended to it directly.
             a.p_exe = a.p_log + "\\";
@@ -42,6 +43,8 @@ namespace Athletics
             // through RegWork from this same file.
             RegWork.SetFileName = a.p_exe + "athletics.ini";
             RegWork.InitSettings();
+            // The licence check below names the demo user, so the texts are read before it.
+            ATmessages.ReadLANG(a.p_exe + "athletics.lng");
 
             //*registry and config-file*
             string sKey = FileWork.ReadKey(a.p_exe + "athletics.key");
@@ -223,8 +226,9 @@ namespace Athletics
 
         #region ' ***** Messages******
 
-        public static string pME;
-        public static string pNUL;
+        public static string pME = ": ";
+        public static string pNUL = "";
+        public static string pMPM = " - ";
 
         #endregion
         #region '******Private Parts******
@@ -654,6 +658,7 @@ namespace Athletics
         private void MerSimul(int t)
         {
             //mer simulaci
+            Indikator_Meas(1);
             if (t == 0)
             {
                 frMS.ShowDialog();
