@@ -106,6 +106,12 @@ static class UI
 
     public static string Log(allevents e) { return File.ReadAllText(Logs + e.log + e.Log_DT); }
 
+    // calls a private method of the form; ref and out values come back in args
+    public static object Call(frMain f, string name, params object[] args)
+    {
+        return typeof(frMain).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, args);
+    }
+
     // the reading from the station (1000, 1000) to the point (x, y): Hz in gon and the distance
     public static string[] To(double x, double y)
     {
