@@ -15,16 +15,14 @@ public class StartTests
         UI.Clean();
         File.WriteAllText(UI.Dir + "athletics.ini", "[ForAll]\nCOL1=10,20,30\n");
         File.WriteAllText(UI.Dir + "athletics.lng", "AT600=Trial\n");
-        int n = Application.OpenForms.OfType<frmSplash>().Count();
         try
         {
             using (frMain f = UI.Start())
             {
-                UI.Wait(() => Application.OpenForms.OfType<frmSplash>().Count() > n);
-                frmSplash sp = Application.OpenForms.OfType<frmSplash>().Last();
+                frmSplash sp = UI.Splash;
                 Assert.True(sp.Controls.GetChildIndex(sp.pcbDemo) < sp.Controls.GetChildIndex(sp.pcbObr));
                 Assert.Equal("User: Trial", sp.lbTop.Text);
-                UI.Wait(() => !sp.Visible);
+                Assert.False(sp.Visible);
                 Assert.Equal(sp.pgbLista.Maximum, sp.pgbLista.Value);
                 Assert.Equal(1, Constants.DEMO);
                 Assert.Equal(Color.FromArgb(10, 20, 30), UI.Get<Panel>(f, "panT_Set").BackColor);

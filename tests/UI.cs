@@ -23,11 +23,17 @@ static class UI
         if (Directory.Exists(Logs)) { Directory.Delete(Logs, true); }
     }
 
+    public static frmSplash Splash;
+
+    // starts the program and waits until its splash has come and gone
     public static frMain Start()
     {
+        int n = Application.OpenForms.OfType<frmSplash>().Count();
         frMain f = new frMain();
         f.Show();
-        Application.DoEvents();
+        Wait(() => Application.OpenForms.OfType<frmSplash>().Count() > n);
+        Splash = Application.OpenForms.OfType<frmSplash>().Last();
+        Wait(() => !Splash.Visible);
         return f;
     }
 
@@ -41,7 +47,11 @@ static class UI
 
     public static bool On(frMain f, string name) { return Get<Control>(f, name).Enabled; }
 
-    public static void Click(frMain f, string name) { Get<Button>(f, name).PerformClick(); }
+    // the button of that field, else the one with that text
+    public static void Click(frMain f, string name)
+    {
+        if (name.StartsWith("bt")) { Get<Button>(f, name).PerformClick(); } else { Press(f, name); }
+    }
 
     // clicks the button with this text on the panel in front
     public static void Press(frMain f, string text)
