@@ -6,6 +6,12 @@ namespace Athletics
         private System.Windows.Forms.Button btStopMeas;
         private System.Windows.Forms.Timer timeSimul;
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null) { components.Dispose(); }
+            base.Dispose(disposing);
+        }
+
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();

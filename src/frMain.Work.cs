@@ -285,7 +285,7 @@ namespace Athletics
         private void WorkPV_ME(string sHz, string sD, string sVz, double uSTRED)
         {
             Obecne.meas m = ret_meas(sHz, sD, sVz);
-            if (!IsMeas(m)) { return; }
+            if (!IsMeas(m) || !IsMeas(a.P.c_m) || !IsMeas(a.P.l_m)) { return; }
             double hz = m.Hz / GeoCalc.Ro, ex = a.P.l_p.x - a.P.c_p.x, ey = a.P.l_p.y - a.P.c_p.y;
             double hd = ((a.P.c_p.x - ST.x) * ey - (a.P.c_p.y - ST.y) * ex) / (Math.Cos(hz) * ey - Math.Sin(hz) * ex);
             double h = ST.z + hd / Math.Tan(m.Vz / GeoCalc.Ro) - a.P.ground;
