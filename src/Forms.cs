@@ -47,6 +47,7 @@ namespace Athletics
         public frMeas_Simul()
         {
             Text = "Hz, d, Vz";
+            StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(200, 130);
             TextBox[] t = { txHz, txD, txVz };
             for (int i = 0; i < 3; i++)

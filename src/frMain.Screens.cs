@@ -59,14 +59,13 @@ namespace Athletics
         }
 
         // a screen under the title, with its own title row
-        private Panel Pan(Panel p, Color c, Label title, string text)
+        private void Pan(Panel p, Color c, Label title, string text)
         {
             p.SetBounds(0, _th, s.Width, s.Height);
             p.BackColor = c;
             Controls.Add(p);
             Row(p, 0, h_NAME, Lb(title, text));
             title.TextAlign = ContentAlignment.MiddleCenter;
-            return p;
         }
 
         private static Button Bt(Button b, string text, EventHandler ev)
@@ -102,8 +101,8 @@ namespace Athletics
                 if (c[i] is Button && i + 1 < c.Length && c[i + 1] is Label)
                 {
                     Row(p, y, h_BUTT, c[i]);
-                    c[i].Width = 70;
-                    c[++i].SetBounds(72, y, p.Width - 72, h_BUTT);
+                    c[i].Width = 84;
+                    c[++i].SetBounds(86, y, p.Width - 86, h_BUTT);
                     p.Controls.Add(c[i]);
                 }
                 else
@@ -186,6 +185,7 @@ namespace Athletics
                 Bt(btPSBP, ATmessages.AT019, btPSBP_Click),
                 Bt(btPSMC, ATmessages.AT020, btPSMC_Click));
             Bottom(panP_Set, BtHome());
+            btPSMC.Enabled = false;
         }
 
         private void InitOptions(Size s)
@@ -317,6 +317,7 @@ namespace Athletics
                 Bt(btPBP_2, ATmessages.AT024 + "2", btPBP_2_Click), lbPBP_2M, new Label { Text = ATmessages.AT034 }, txPBP_OF);
             Bottom(panP_Base, Bt(btPBP_ST, ATmessages.AT025, btPBP_ST_Click), Bt(btPBP_DO, ATmessages.AT020, btPBP_DO_Click),
                 Bt(new Button(), ATmessages.ATUP, btPBP_UP_Click), Bt(new Button(), ATmessages.ATHOME, btPBP_HO_Click));
+            btPBP_2.Enabled = btPBP_ST.Enabled = btPBP_DO.Enabled = false;
         }
 
         private void InitPV_Meas(Size s)
