@@ -112,7 +112,7 @@ namespace Athletics
             }
         }
 
-        private void Bottom(Control p, params Control[] c)
+        private void ButtonRow(Control p, params Control[] c)
         {
             Row(p, p.Height - h_BUTT, h_BUTT, c);
         }
@@ -146,7 +146,7 @@ namespace Athletics
                 Bt(new Button(), ATmessages.AT00H, (o, e) => SetEvent(a.H, panT_Set)),
                 Bt(new Button(), ATmessages.AT00J, (o, e) => SetEvent(a.J, panT_Set)),
                 Bt(new Button(), ATmessages.AT00S, (o, e) => SetEvent(a.S, panT_Set)));
-            Bottom(panThrow, BtHome());
+            ButtonRow(panThrow, BtHome());
         }
 
         private void InitJump(Size s)
@@ -154,7 +154,7 @@ namespace Athletics
             Pan(panJump, Zlut, new Label(), ATmessages.AT002);
             Rows(panJump, Bt(new Button(), ATmessages.AT00L, (o, e) => SetEvent(a.L, panH_Set)),
                 Bt(new Button(), ATmessages.AT00T, (o, e) => SetEvent(a.T, panH_Set)));
-            Bottom(panJump, BtHome());
+            ButtonRow(panJump, BtHome());
         }
 
         private void InitT_Set(Size s)
@@ -165,7 +165,7 @@ namespace Athletics
                 Bt(new Button(), ATmessages.AT013, (o, e) => Show_Last(panTC_Last, lbTCL_TX, "TC")),
                 Bt(new Button(), ATmessages.AT014, (o, e) => Show_Last(panTF_Last, lbTFL_TX, "TF")),
                 Bt(btTS_DO, ATmessages.AT020, btTE_DO_Click));
-            Bottom(panT_Set, BtHome());
+            ButtonRow(panT_Set, BtHome());
         }
 
         private void InitH_Set(Size s)
@@ -174,7 +174,7 @@ namespace Athletics
             Rows(panH_Set, Bt(new Button(), ATmessages.AT015, (o, e) => panHF_Meas.BringToFront()),
                 Bt(new Button(), ATmessages.AT016, (o, e) => Show_Last(panHF_Last, lbHFL_TX, "HF")),
                 Bt(btHS_DO, ATmessages.AT020, btTE_DO_Click));
-            Bottom(panH_Set, BtHome());
+            ButtonRow(panH_Set, BtHome());
         }
 
         private void InitP_Set(Size s)
@@ -184,7 +184,7 @@ namespace Athletics
                 Bt(new Button(), ATmessages.AT018, (o, e) => Show_Last(panP_Last, lbPLA_TX, "GP")),
                 Bt(btPSBP, ATmessages.AT019, btPSBP_Click),
                 Bt(btPSMC, ATmessages.AT020, btPSMC_Click));
-            Bottom(panP_Set, BtHome());
+            ButtonRow(panP_Set, BtHome());
             btPSMC.Enabled = false;
         }
 
@@ -192,7 +192,7 @@ namespace Athletics
         {
             Pan(panOptions, Zlut, new Label(), ATmessages.AT003);
             Rows(panOptions, Bt(new Button(), ATmessages.AT030, (o, e) => Set_DefColors()));
-            Bottom(panOptions, BtUp(panMain));
+            ButtonRow(panOptions, BtUp(panMain));
         }
 
         private void InitTC_Meas(Size s)
@@ -201,7 +201,7 @@ namespace Athletics
             Rows(panTC_Meas, Bt(btTC_O, ATmessages.AT021, (o, e) => { lbTC_O_M.Text = pNUL; KamData = "CO"; MerSimul(2); }), lbTC_O_M,
                 Bt(btTC_M, ATmessages.AT022, (o, e) => { lbTC_M_ME.Text = pNUL; Work_STOP_START(btTC_M); KamData = "CM"; MerSimul(0); }), lbTC_M_ME,
                 Bt(btTC_C, ATmessages.AT023, btTC_C_Click), lbTC_C_ME, lbTC_C_ED);
-            Bottom(panTC_Meas, Bt(btTC_DO, ATmessages.AT020, btTE_DO_Click), BtUp(panT_Set), BtHome());
+            ButtonRow(panTC_Meas, Bt(btTC_DO, ATmessages.AT020, btTE_DO_Click), BtUp(panT_Set), BtHome());
             btTC_C.Enabled = btTC_DO.Enabled = false;
         }
 
@@ -212,7 +212,7 @@ namespace Athletics
                 Bt(btTF_M1, ATmessages.AT024 + "1", btTF_M1_Click), lbTF_M1_M,
                 Bt(btTF_M2, ATmessages.AT024 + "2", btTF_M2_Click), lbTF_M2_M,
                 Bt(btTF_M3, ATmessages.AT024 + "3", btTF_M3_Click), lbTF_M3_M, lbTF_R);
-            Bottom(panTF_Meas, Bt(btTF_ST, ATmessages.AT025, btTF_ST_Click), Bt(btTF_DO, ATmessages.AT020, btTF_DO_Click),
+            ButtonRow(panTF_Meas, Bt(btTF_ST, ATmessages.AT025, btTF_ST_Click), Bt(btTF_DO, ATmessages.AT020, btTF_DO_Click),
                 Bt(new Button(), ATmessages.ATUP, btTF_UP_Click), Bt(new Button(), ATmessages.ATHOME, btTF_HO_Click));
             btTF_M2.Enabled = btTF_M3.Enabled = btTF_ST.Enabled = btTF_DO.Enabled = false;
         }
@@ -224,7 +224,7 @@ namespace Athletics
                 Bt(btHF_M1, ATmessages.AT024 + "1", btHF_M1_Click), lbHF_M1_M,
                 Bt(btHF_M2, ATmessages.AT024 + "2", btHF_M2_Click), lbHF_M2_M,
                 Bt(btHF_C, ATmessages.AT023, btHF_C_Click), lbHF_C_M);
-            Bottom(panHF_Meas, Bt(btHF_ST, ATmessages.AT025, btHF_ST_Click), Bt(btHF_DO, ATmessages.AT020, btHF_DO_Click),
+            ButtonRow(panHF_Meas, Bt(btHF_ST, ATmessages.AT025, btHF_ST_Click), Bt(btHF_DO, ATmessages.AT020, btHF_DO_Click),
                 Bt(new Button(), ATmessages.ATUP, btHF_UP_Click), Bt(new Button(), ATmessages.ATHOME, btHF_HO_Click));
             btHF_M2.Enabled = btHF_C.Enabled = btHF_ST.Enabled = btHF_DO.Enabled = false;
         }
@@ -235,7 +235,7 @@ namespace Athletics
             Pan(p, Zel, new Label(), title);
             l.SetBounds(4, h_NAME + 2, p.Width - 8, p.Height - h_NAME - h_BUTT - 4);
             p.Controls.Add(l);
-            Bottom(p, Bt(new Button(), ATmessages.AT020, doE), Bt(new Button(), ATmessages.ATUP, upE), Bt(new Button(), ATmessages.ATHOME, hoE));
+            ButtonRow(p, Bt(new Button(), ATmessages.AT020, doE), Bt(new Button(), ATmessages.ATUP, upE), Bt(new Button(), ATmessages.ATHOME, hoE));
         }
 
         private void InitTC_Last(Size s) { InitLast(panTC_Last, lbTCL_TX, ATmessages.AT013, btTCL_DO_Click, btTCL_UP_Click, btTCL_HO_Click); }
@@ -283,7 +283,7 @@ namespace Athletics
             panTEL2.SetBounds(0, _dl, s.Width, h_LINE);
             panTEL2.BackColor = Color.Black;
             panTE_Meas.Controls.Add(panTEL2);
-            Bottom(panTE_Meas, Bt(btTE_HO, ATmessages.ATHOME, (o, e) => panMain.BringToFront()),
+            ButtonRow(panTE_Meas, Bt(btTE_HO, ATmessages.ATHOME, (o, e) => panMain.BringToFront()),
                 Bt(new Button(), ATmessages.ATUP, (o, e) => (IsJump() ? panH_Set : panT_Set).BringToFront()),
                 Bt(new Button(), ATmessages.AT050, (o, e) => { TE_CO_Page = TE_CO_Page % 3 + 1; pg[TE_CO_Page - 1].BringToFront(); }));
             panTE_P1.BringToFront();
@@ -294,7 +294,7 @@ namespace Athletics
             Pan(panP_PR, Zlut, new Label(), ATmessages.AT017);
             Rows(panP_PR, new Label { Text = ATmessages.AT031 }, txP_PRHE);
             txP_PRHE.KeyPress += txP_PRHE_KeyPress;
-            Bottom(panP_PR, Bt(new Button(), ATmessages.AT032, btP_PROK_Click), Bt(new Button(), ATmessages.AT033, btP_PRESC_Click));
+            ButtonRow(panP_PR, Bt(new Button(), ATmessages.AT032, btP_PROK_Click), Bt(new Button(), ATmessages.AT033, btP_PRESC_Click));
         }
 
         private void InitGP_Meas(Size s)
@@ -305,7 +305,7 @@ namespace Athletics
                 Bt(btPGP_P2, ATmessages.AT024 + "2", btPGP_P2_Click), lbPGP_P2,
                 Bt(btPGP_P3, ATmessages.AT024 + "3", btPGP_P3_Click), lbPGP_P3);
             Row(panP_GP, h_NAME + 4 * (h_BUTT + 2), h_NAME, lbPGP_RE, lbPGP_RE1);
-            Bottom(panP_GP, Bt(btPGP_ST, ATmessages.AT025, btPGP_ST_Click), Bt(btPGP_DO, ATmessages.AT020, btPGP_DO_Click),
+            ButtonRow(panP_GP, Bt(btPGP_ST, ATmessages.AT025, btPGP_ST_Click), Bt(btPGP_DO, ATmessages.AT020, btPGP_DO_Click),
                 Bt(new Button(), ATmessages.ATUP, btPGP_UP_Click), Bt(new Button(), ATmessages.ATHOME, btPGP_HO_Click));
             btPGP_P2.Enabled = btPGP_P3.Enabled = btPGP_ST.Enabled = btPGP_DO.Enabled = false;
         }
@@ -315,7 +315,7 @@ namespace Athletics
             Pan(panP_Base, Zlut, new Label(), ATmessages.AT019);
             Rows(panP_Base, Bt(btPBP_1, ATmessages.AT024 + "1", btPBP_1_Click), lbPBP_1M,
                 Bt(btPBP_2, ATmessages.AT024 + "2", btPBP_2_Click), lbPBP_2M, new Label { Text = ATmessages.AT034 }, txPBP_OF);
-            Bottom(panP_Base, Bt(btPBP_ST, ATmessages.AT025, btPBP_ST_Click), Bt(btPBP_DO, ATmessages.AT020, btPBP_DO_Click),
+            ButtonRow(panP_Base, Bt(btPBP_ST, ATmessages.AT025, btPBP_ST_Click), Bt(btPBP_DO, ATmessages.AT020, btPBP_DO_Click),
                 Bt(new Button(), ATmessages.ATUP, btPBP_UP_Click), Bt(new Button(), ATmessages.ATHOME, btPBP_HO_Click));
             btPBP_2.Enabled = btPBP_ST.Enabled = btPBP_DO.Enabled = false;
         }
@@ -338,7 +338,7 @@ namespace Athletics
             txPV_VIEW.SetBounds(0, 0, s.Width, panPV_P2.Height - h_BUTT);
             panPV_P2.Controls.Add(txPV_VIEW);
             Row(panPV_P2, panPV_P2.Height - h_BUTT, h_BUTT, Bt(btPV_OR, ATmessages.ATBOR, btPV_OR_Click), Bt(btPV_NE, ATmessages.AT035, btPV_NE_Click));
-            Bottom(panPV_Meas, Bt(btPV_P1, ATmessages.AT020, btPV_P1_Click), Bt(btPV_P2, ATmessages.AT404, btPV_P2_Click),
+            ButtonRow(panPV_Meas, Bt(btPV_P1, ATmessages.AT020, btPV_P1_Click), Bt(btPV_P2, ATmessages.AT404, btPV_P2_Click),
                 Bt(btPV_ST, ATmessages.AT025, btPV_ST_Click), Bt(new Button(), ATmessages.ATUP, btPV_UP_Click), Bt(new Button(), ATmessages.ATHOME, btPV_HO_Click));
             panPV_P1.BringToFront();
         }
@@ -348,13 +348,13 @@ namespace Athletics
             Pan(panInfo, Ruz, new Label(), ATmessages.AT000);
             lbI_TX.SetBounds(4, h_NAME + 4, s.Width - 8, s.Height - h_NAME - h_BUTT - 8);
             panInfo.Controls.Add(lbI_TX);
-            Bottom(panInfo, Bt(new Button(), ATmessages.AT036, btI_YE_Click), Bt(new Button(), ATmessages.AT037, btI_NO_Click));
+            ButtonRow(panInfo, Bt(new Button(), ATmessages.AT036, btI_YE_Click), Bt(new Button(), ATmessages.AT037, btI_NO_Click));
         }
 
         private void InitEnd(Size s)
         {
             Pan(panEnd, Ruz, new Label(), ATmessages.AT038);
-            Bottom(panEnd, Bt(new Button(), ATmessages.AT036, btE_YES_Click), Bt(new Button(), ATmessages.AT037, btE_NO_Click));
+            ButtonRow(panEnd, Bt(new Button(), ATmessages.AT036, btE_YES_Click), Bt(new Button(), ATmessages.AT037, btE_NO_Click));
         }
     }
 }

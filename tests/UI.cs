@@ -92,7 +92,7 @@ static class UI
         {
             if (m != ms) { return false; }
             ms.txHz.Text = hz; ms.txD.Text = d; ms.txVz.Text = vz;
-            ms.Close();
+            ((Button)ms.AcceptButton).PerformClick();
             return true;
         });
         System.Windows.Forms.Timer ts = Get<System.Windows.Forms.Timer>(f, "timeSimul");
