@@ -198,7 +198,7 @@ namespace Athletics
         {
             allevents t = new allevents { id = AktEvent.id };
             if (k == "GP") { Load_GP(t); } else { Load_Set(t, k); }
-            l.Text = Set_Text(t, k);
+            l.Text = (k == "GP" ? t.ground : t.c_p.x) == -9999 ? ATmessages.AT065 : Set_Text(t, k);
             p.BringToFront();
         }
 
