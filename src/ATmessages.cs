@@ -22,7 +22,7 @@ namespace Athletics
             AT051 = "Send the result ", AT052 = "Send a foul", AT053 = "Nothing measured yet.",
             AT054 = "Control points", AT055 = "Measure this point Before first.", AT056 = "Sector",
             AT057 = "Measure this sector line first.", AT058 = "Measure a height and enter the athlete ID first.",
-            AT060 = "Ground ", AT061 = "Centre ", AT062 = "Radius", AT063 = "Last setup used: ", AT064 = "Diff. ", AT065 = "Nothing stored yet.",
+            AT060 = "Ground ", AT061 = "Centre ", AT062 = "Radius", AT063 = "Last setup used: ", AT064 = "Diff. ", AT065 = "Nothing stored yet.", AT066 = "Enter a number.",
             AT404 = "Log", AT530 = "User", AT531 = "Version", AT568 = "P1 ", AT569 = "P2 ", AT570 = "P3 ",
             AT600 = "DEMO", ATBOR = "Orient. check", ATHOME = "Home", ATUP = "Up", ATSTOP = "STOP",
             EventD = "Result: ", EventSend = "sent", FoulSend = "foul sent", MeasEV = "Measuring", ViewLF = "Log view";

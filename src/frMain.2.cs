@@ -621,8 +621,11 @@ namespace Athletics
 		private void btP_PROK_Click(object sender, System.EventArgs e)
 		{
             // The separator is converted to "." so the prism height parses the same way under any
-            // culture. The KeyPress filter already restricts input to digits and ".".
-            a.P.prism = Double.Parse(txP_PRHE.Text.Replace(Obecne.RegWork.sep, "."), CultureInfo.InvariantCulture);			
+            // culture. The KeyPress filter lets only digits and "." in, but an empty field or two
+            // dots is still no number: it is refused with a message and the screen stays.
+            double prism;
+            if (!Double.TryParse(txP_PRHE.Text.Replace(Obecne.RegWork.sep, "."), NumberStyles.Float, CultureInfo.InvariantCulture, out prism)) { Chyba(ATmessages.AT066); return; }
+            a.P.prism = prism;
 			Obecne.RegWork.SetRegister(ATmessages.ATR0P, "PVPrism", a.P.prism.ToString());
 			panP_GP.BringToFront();			
 		}  //btP_PROK_Click
@@ -848,6 +851,12 @@ namespace Athletics
             if (a.P.c_m.Hz != -9999 && a.P.c_m.d != -9999 && a.P.c_m.Vz != -9999 &&
                 a.P.l_m.Hz != -9999 && a.P.l_m.d != -9999 && a.P.l_m.Vz != -9999)
 			{
+                // Both points are projected again from their readings, so the offset of an earlier
+                // pass is not applied a second time when one point is measured again.
+                Mer.Hz = a.P.c_m.Hz; Mer.d = a.P.c_m.d; Mer.Vz = a.P.c_m.Vz;
+                GeoCalc.Rajon3D(ST3D, P1_1, 0, Mer, ref P1_2, false); a.P.c_p = in_point3D_AT(P1_2);
+                Mer.Hz = a.P.l_m.Hz; Mer.d = a.P.l_m.d; Mer.Vz = a.P.l_m.Vz;
+                GeoCalc.Rajon3D(ST3D, P1_1, 0, Mer, ref P1_2, false); a.P.l_p = in_point3D_AT(P1_2);
 				P1 = in_pointAT_POINT(a.P.c_p);
 				P2 = in_pointAT_POINT(a.P.l_p);
 				PX = in_pointAT_POINT(ST);
@@ -872,17 +881,19 @@ namespace Athletics
                     a.P.l_m = m;
 				}
 
-                // If the offset text does not parse, s_offset falls back to 0. A blank field is
-                // both treated as 0 and rewritten as "0.000".
+                // The locale's separator is read as ".". Text that is still no number is reported,
+                // and s_offset falls back to 0, shown as "0.000". A blank field is both treated as
+                // 0 and rewritten as "0.000".
                 if (txPBP_OF.Text != pNUL)
 				{
 					try
 					{
-                        a.P.s_offset = Double.Parse(txPBP_OF.Text, CultureInfo.InvariantCulture);
+                        a.P.s_offset = Double.Parse(txPBP_OF.Text.Replace(Obecne.RegWork.sep, "."), NumberStyles.Float, CultureInfo.InvariantCulture);
 					}
 					catch
 					{
 						a.P.s_offset = 0;
+                        txPBP_OF.Text = "0.000"; Chyba(ATmessages.AT066);
 					}
 				}
 				else
@@ -925,10 +936,10 @@ namespace Athletics
 				ooo = Troj123.gama * GeoCalc.Ro;
 
                 m = a.P.c_m;
-				// Adding that angle to c_p's Hz turns the reading toward the midpoint. Uhel then
-				// brings the sum back into one full-circle range; for example, 390 + 15 becomes 5
-				// gon.
-				m.Hz = m.Hz +ooo; 
+				// Adding that angle to the bearing of c_p, after any offset shift, turns it toward
+				// the midpoint. Uhel then brings the sum back into one full-circle range; for
+				// example, 390 + 15 becomes 5 gon.
+				m.Hz = Vys12.Smernik +ooo;
                 m.Hz = GeoCalc.Uhel(m.Hz, GeoCalc.Ro);
 				uSTRED = m.Hz;
 			}

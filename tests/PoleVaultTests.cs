@@ -90,8 +90,12 @@ public class PoleVaultTests
             Assert.Equal(Math.Atan2(5, 10) * 200 / Math.PI, UI.Get<double>(f, "uSTRED"), 6);
             UI.Press(f, "Up"); UI.Press(f, "Base");
             Base(f, "1");
-            Assert.Equal(new[] { 1009, 1003, 1009, 1007.0 }, new[] { a.P.c_p.x, a.P.c_p.y, a.P.l_p.x, a.P.l_p.y }, new Near());
+            Assert.Equal(Math.Atan2(5, 9) * 200 / Math.PI, UI.Get<double>(f, "uSTRED"), 6);
             Assert.Contains("Base: Y1003.000m X1009.000m Z1000.000m - Y1007.000m X1009.000m Z1000.000m - Offset: 1.000m", UI.Log(a.P));
+            string[] b1 = UI.To(1010, 1003);
+            UI.Measure(f, "btPBP_1", b1[0], b1[1]);
+            Assert.Equal(new[] { 1009, 1003, 1009, 1007.0 }, new[] { a.P.c_p.x, a.P.c_p.y, a.P.l_p.x, a.P.l_p.y }, new Near());
+            UI.Click(f, "btPBP_ST");
             UI.Click(f, "btPBP_DO");
             Assert.True(UI.On(f, "btPSMC"));
         }
@@ -140,13 +144,17 @@ public class PoleVaultTests
     }
 
     [Fact]
-    public void Cancel_EmptyFieldPutsGroundAndBaseLabelsBack()
+    public void EmptyFields_PrismRefused_CancelPutsGroundAndBaseLabelsBack()
     {
         using (frMain f = Ground())
         {
             UI.Measure(f, "btPBP_1", "");
             Assert.Equal("P1 ", UI.Text(f, "lbPBP_1M"));
-            UI.Press(f, "Up"); UI.Press(f, "Ground points"); UI.Press(f, "OK");
+            UI.Press(f, "Up"); UI.Press(f, "Ground points");
+            UI.Get<TextBox>(f, "txP_PRHE").Text = "";
+            Assert.Equal("Enter a number.", UI.Box(() => UI.Press(f, "OK")));
+            Assert.True(UI.Shows(f, "panP_PR"));
+            UI.Get<TextBox>(f, "txP_PRHE").Text = "1.5"; UI.Press(f, "OK");
             UI.Measure(f, "btPGP_P1", "");
             Assert.Equal("P1 ", UI.Text(f, "lbPGP_P1"));
             Assert.Equal("", UI.Text(f, "lbPGP_RE"));
