@@ -731,7 +731,7 @@ namespace Athletics
 
 		private void btPBP_1_Click(object sender, System.EventArgs e)
 		{
-			a.P.c_m = m_null;
+			if (BP_Swap) { a.P.l_m = m_null; } else { a.P.c_m = m_null; }
             lbPBP_1M.Text = pNUL;
 			btPBP_ST.Enabled = false;
 			btPBP_DO.Enabled = false;
@@ -742,7 +742,7 @@ namespace Athletics
 
 		private void btPBP_2_Click(object sender, System.EventArgs e)
 		{
-			a.P.l_m = m_null;
+			if (BP_Swap) { a.P.c_m = m_null; } else { a.P.l_m = m_null; }
             lbPBP_2M.Text = pNUL;
             btPBP_ST.Enabled = false;
 			btPBP_DO.Enabled = false;
@@ -783,9 +783,9 @@ namespace Athletics
 
         /// <summary>
         /// Computes the pole-vault base from two readings: T selects which one is being recorded (1
-        /// sets c_m/c_p, 2 sets l_m/l_p; anything else is treated as 1). Once both are present,
-        /// uSTRED receives the horizontal direction from the station to the midpoint of the two
-        /// points; otherwise it is set to 0.
+        /// sets c_m/c_p, 2 sets l_m/l_p, the other way round once they are swapped; anything else
+        /// is treated as 1). Once both are present, uSTRED receives the horizontal direction from
+        /// the station to the midpoint of the two points; otherwise it is set to 0.
         /// </summary>
         private void WorkBP_ME(string sHz, string sD, string sVz, int T, ref double uSTRED)
 		{
@@ -826,7 +826,8 @@ namespace Athletics
                 lbPBP_2M.Text = ATmessages.AT569 +  FormatMeas(sHz, sD, sVz);
 			}
 
-            
+            // After a swap below, the first point's reading stands in l_m and the second's in c_m.
+            if (BP_Swap) { T = 3 - T; }
             // Mer starts with the same gon unit and with Sv and Cv zeroed, so Rajon3D projects the
             // point from the raw Hz, d and Vz only.
             Mer.Sv = 0; Mer.Cv = 0; Mer.uj = 63.661977236758139; 
@@ -879,6 +880,7 @@ namespace Athletics
 					m = a.P.c_m; 
                     a.P.c_m = a.P.l_m; 
                     a.P.l_m = m;
+                    BP_Swap = !BP_Swap;
 				}
 
                 // The locale's separator is read as ".". Text that is still no number is reported,

@@ -14,6 +14,7 @@ namespace Athletics
         private double v_null, uSTRED;
         private string d_DATE = DateTime.Now.ToString("yyyy-MM-dd"), d_TIME = DateTime.Now.ToString("HH:mm:ss");
         private int SimulTyp, PocetDoKonce;
+        private bool BP_Swap;
         private bool Event_S, Foul_S;
         private allevents AktEvent;
 

@@ -272,7 +272,7 @@ namespace Athletics
             a.P.c_m = a.P.l_m = m_null;
             a.P.c_p = a.P.l_p = p_null;
             lbPBP_1M.Text = lbPBP_2M.Text = pNUL;
-            uSTRED = 0;
+            uSTRED = 0; BP_Swap = false;
         }
 
         private void Store_BP()

@@ -83,6 +83,11 @@ public class PoleVaultTests
             UI.Click(f, "btPBP_DO");
             Assert.True(UI.Shows(f, "panPV_Meas"));
             Assert.False(UI.On(f, "btPSMC"));
+            // the points the other way round, the first measured again
+            UI.Press(f, "Up"); UI.Press(f, "Base");
+            string[] b1 = UI.To(1010, 1007), b2 = UI.To(1010, 1003);
+            UI.Measure(f, "btPBP_1", b1[0], b1[1]); UI.Measure(f, "btPBP_2", b2[0], b2[1]); UI.Measure(f, "btPBP_1", b1[0], b1[1]);
+            Assert.Equal(Math.Atan2(5, 10) * 200 / Math.PI, UI.Get<double>(f, "uSTRED"), 6);
         }
         using (frMain f = Ground())
         {
