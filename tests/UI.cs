@@ -25,15 +25,17 @@ static class UI
 
     public static frmSplash Splash;
 
-    // starts the program and waits until its splash has come and gone
+    // starts the program and shows it once its splash has come and gone: Mono's WinForms can
+    // crash when this thread draws while the splash's own thread does
     public static frMain Start()
     {
         int n = Application.OpenForms.OfType<frmSplash>().Count();
         frMain f = new frMain();
-        f.Show();
-        Wait(() => Application.OpenForms.OfType<frmSplash>().Count() > n);
+        Wait(() => Application.OpenForms.OfType<frmSplash>().Count() > n, false);
         Splash = Application.OpenForms.OfType<frmSplash>().Last();
-        Wait(() => !Splash.Visible);
+        Wait(() => !Splash.Visible, false);
+        Thread.Sleep(200);
+        f.Show();
         return f;
     }
 
@@ -64,10 +66,10 @@ static class UI
 
     public static bool Shows(frMain f, string panel) { return Front(f) == Get<Panel>(f, panel); }
 
-    public static void Wait(Func<bool> done)
+    public static void Wait(Func<bool> done, bool pump = true)
     {
         Stopwatch sw = Stopwatch.StartNew();
-        while (!done() && sw.ElapsedMilliseconds < 5000) { Application.DoEvents(); Thread.Sleep(10); }
+        while (!done() && sw.ElapsedMilliseconds < 5000) { if (pump) { Application.DoEvents(); } Thread.Sleep(10); }
     }
 
     // does something that opens a modal window on the form's thread, then runs answer on it
