@@ -25,8 +25,8 @@ static class UI
 
     public static frmSplash Splash;
 
-    // starts the program and shows it once its splash has come and gone: Mono's WinForms can
-    // crash when this thread draws while the splash's own thread does
+    // starts the program and shows it once its splash has come and gone, and its thread has had
+    // a moment to end: Mono's WinForms can crash when this thread draws while that one does
     public static frMain Start()
     {
         int n = Application.OpenForms.OfType<frmSplash>().Count();
