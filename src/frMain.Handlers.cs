@@ -961,5 +961,5 @@ namespace Athletics
                 btPBP_ST.Enabled = false; 
             }
 		}  //WorkBP_ME
-	} //frMain.cs
+	} //frMain
 }
