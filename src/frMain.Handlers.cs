@@ -803,16 +803,16 @@ namespace Athletics
 
             Obecne.pointAT PATT; init_pointAT(out PATT);
             double ff = 0;
-            double ooo;
+            double uGama;
             Vypocet Vys31 = new Vypocet(); GeoCalc.Init_Vypocet(ref Vys31);
             Vypocet Vys12 = new Vypocet(); GeoCalc.Init_Vypocet(ref Vys12);
             Vypocet Vys32 = new Vypocet(); GeoCalc.Init_Vypocet(ref Vys32);
             Vypocet Vys23 = new Vypocet(); GeoCalc.Init_Vypocet(ref Vys23);
             Trojuhelnik Troj123 = new Trojuhelnik();  GeoCalc.Init_Trojuhelnik(ref Troj123);
          
-            // 63.661977236758139 is 200/π, the number of gon in one radian, so these results are
+            // GeoCalc.Ro is 200/π, the number of gon in one radian, so these results are
             // worked in gon, matching the "g" suffix that FormatAngle appends.
-            Vys31.JedUhel = 63.661977236758139; Vys12.JedUhel = 63.661977236758139; Vys32.JedUhel = 63.661977236758139; Vys23.JedUhel = 63.661977236758139;
+            Vys31.JedUhel = GeoCalc.Ro; Vys12.JedUhel = GeoCalc.Ro; Vys32.JedUhel = GeoCalc.Ro; Vys23.JedUhel = GeoCalc.Ro;
 			ST3D = in_pointAT_3D(ST);
 
             if (T < 1 || T > 2) { T = 1; }
@@ -830,7 +830,7 @@ namespace Athletics
             if (BP_Swap) { T = 3 - T; }
             // Mer starts with the same gon unit and with Sv and Cv zeroed, so Rajon3D projects the
             // point from the raw Hz, d and Vz only.
-            Mer.Sv = 0; Mer.Cv = 0; Mer.uj = 63.661977236758139; 
+            Mer.Sv = 0; Mer.Cv = 0; Mer.uj = GeoCalc.Ro; 
 			if (T == 1)
 			{
                 a.P.c_m = ret_meas(sHz, sD, sVz);
@@ -935,13 +935,13 @@ namespace Athletics
 				// unit as Hz.
 				Troj123.a = Vys12.DelBod; Troj123.b = Vys32.DelBod; Troj123.c = Vys23.DelBod;
                 GeoCalc.Troj(ref Troj123);
-				ooo = Troj123.gama * GeoCalc.Ro;
+				uGama = Troj123.gama * GeoCalc.Ro;
 
                 m = a.P.c_m;
 				// Adding that angle to the bearing of c_p, after any offset shift, turns it toward
 				// the midpoint. Uhel then brings the sum back into one full-circle range; for
 				// example, 390 + 15 becomes 5 gon.
-				m.Hz = Vys12.Smernik +ooo;
+				m.Hz = Vys12.Smernik +uGama;
                 m.Hz = GeoCalc.Uhel(m.Hz, GeoCalc.Ro);
 				uSTRED = m.Hz;
 			}
