@@ -362,13 +362,13 @@ namespace Athletics
         //  - funkce preruseni mereni
         private void Work_STOP_MEAS(string Kam)
         {
-            allevents ordtms;
-            string cpn1 = pNUL;
-            string cpn2 = pNUL;
+            allevents f;
+            string nt_id = pNUL;
+            string meno = pNUL;
 
-            // The names are fetched first because the TCP and SEC cases rebuild their screens from
-            // cpn2.
-            Return_Name(out ordtms, ref cpn1, ref cpn2);
+            // The event and its name are fetched first because the TCP and SEC cases rebuild their
+            // screens from them.
+            Return_Name(out f, ref nt_id, ref meno);
 
             // Zero size and disabled, so the hidden button cannot be clicked or take focus.
             btStopMeas.SendToBack();
@@ -455,46 +455,46 @@ namespace Athletics
                     break;
                 case "TCP1B":
                     //* up to CO (2-TV)
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "TCP1A":
                     //* "CO.CP1"
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "TCP2B":
                     //* "CO.CP2B"
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "TCP2A":
                     //* "CO.CP2A"
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "TCP3B":
                     //* "CO.CP3B"
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "TCP3A":
                     //* "CO.CP3A"
-                    InitTE_P2(ref ordtms, cpn2);
+                    InitTE_P2(ref f, meno);
                     break;
                 case "SECLL":
                     //* "SEC.FL1P"
-                    InitTE_P3(ref ordtms, cpn2);
+                    InitTE_P3(ref f, meno);
                     break;
                 case "SECRL":
                     //* "SEC.FL2P"
-                    InitTE_P3(ref ordtms, cpn2);
+                    InitTE_P3(ref f, meno);
 
                     break;
                 case "SECLP":
                     //* "SEC.CP1P"
                     lbSEC_LE_P.Text = pNUL;
-                    InitTE_P3(ref ordtms, cpn2);
+                    InitTE_P3(ref f, meno);
                     break;
                 case "SECRP":
                     //* "SEC.CP2P"
                     lbSEC_RI_P.Text = pNUL;
-                    InitTE_P3(ref ordtms, cpn2);
+                    InitTE_P3(ref f, meno);
                     break;
             }
             return;
