@@ -171,13 +171,10 @@ namespace Athletics
 
 		private string FormatMeas(string A, string B, string C)
 		{
-			string st;		
 			// This produces one line for a reading: angle, distance (3-wide integer part) and
 			// angle, with a caption before each.
-			st = FormatAngle(A,ATmessages.AT006) + " " + FormatOther(B,ATmessages.AT007,3) + " " +
+			return FormatAngle(A,ATmessages.AT006) + " " + FormatOther(B,ATmessages.AT007,3) + " " +
 				FormatAngle(C,ATmessages.AT008);
-			
-			return st;
 		}		
 
 		private void btTC_C_Click(object sender, System.EventArgs e)//Control Straight Line - KontrolaPrimky
@@ -699,10 +696,7 @@ namespace Athletics
 			StopMeasSimul();
 			KamData = pNUL;
 
-            string tbst = "";
-            tbst = ATmessages.ViewLF;
-            
-			lbPV_Meas.Text = lbP_Set.Text + pMPM + tbst;
+			lbPV_Meas.Text = lbP_Set.Text + pMPM + ATmessages.ViewLF;
 			btPV_ST.Visible = false;
 			btPV_OR.Visible = true; btPV_NE.Visible = true;
 			btPV_OR.Text = ATmessages.ATBOR;

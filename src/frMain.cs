@@ -15,9 +15,7 @@ namespace Athletics
         {
             int ii = 0;
 
-            System.Reflection.Assembly assem = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Reflection.AssemblyName an = assem.GetName();
-            Version ver = an.Version;
+            Version ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             _ve = ver.Major.ToString().Trim() + "." + ver.Minor.ToString().Trim();
 
             //**ulozeni cesty exe a path pro logy
@@ -32,7 +30,7 @@ namespace Athletics
             // Cuts the path back to its parent folder and appends ATH_LOGS. For example,
             // "C:\App\bin" becomes "C:\App\ATH_LOGS\", so logs sit beside the exe folder, not
             // inside it.
-            a.p_log = a.p_log.Remove(ii + 1, a.p_log.Length - ii - 1).ToString() + "ATH_LOGS\\";
+            a.p_log = a.p_log.Remove(ii + 1, a.p_log.Length - ii - 1) + "ATH_LOGS\\";
             if (!System.IO.Directory.Exists(a.p_log))
             {
                 System.IO.Directory.CreateDirectory(a.p_log);
@@ -159,7 +157,7 @@ namespace Athletics
         {
             // The byte cast wraps values outside 0..255; for example, 300 becomes 44 and -1
             // becomes 255.
-            return Color.FromArgb((int)(byte)RED, (int)(byte)GREEN, (int)(byte)BLUE);
+            return Color.FromArgb((byte)RED, (byte)GREEN, (byte)BLUE);
         }
 
         private Label lbCOP_BE2 = new Label();
