@@ -227,8 +227,8 @@ namespace Athletics
 			allevents f;string nt_id =pNUL;string meno = pNUL;
 			Return_Name(out f,ref nt_id,ref meno);
 
-			// Return_Name passes back f through out. Whether resetting cr1_m here reaches the
-			// stored event depends on whether allevents is a class or a struct.
+			// Return_Name passes back the current event itself (allevents is a class), so this
+			// clears its first circle reading.
 			f.cr1_m = m_null;
 			lbTF_M1_M.Text = pNUL; lbTF_R.Text = pNUL;
 			btTF_ST.Enabled = false;
