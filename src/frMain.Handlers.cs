@@ -208,13 +208,13 @@ namespace Athletics
 		private void btTF_HO_Click(object sender, System.EventArgs e)//Measurement Back
 		{
 			panMain.BringToFront();
-		} //btT_HO_Click
+		} //btTF_HO_Click
 
 		private void btTF_UP_Click(object sender, System.EventArgs e)//Measurement Back
 		{
             if (btTF_DO.Enabled) { PanSet_TE(1, true); } else { PanSet_TE(1, false); }
 			panT_Set.BringToFront();
-		} //btT_UP_Click
+		} //btTF_UP_Click
 
 		private void btTF_O_Click(object sender, System.EventArgs e)
 		{
@@ -236,7 +236,7 @@ namespace Athletics
 			btTF_M2.Enabled = true;
 			Work_STOP_START(btTF_M1);
             KamData = "K1"; MerSimul(0);
-		} //btT_M1_Click
+		} //btTF_M1_Click
 
 		private void btTF_M2_Click(object sender, System.EventArgs e)
 		{
@@ -250,7 +250,7 @@ namespace Athletics
 			btTF_M3.Enabled = true;
 			Work_STOP_START(btTF_M2);
             KamData = "K2"; MerSimul(0);
-		} //btT_M2_Click
+		} //btTF_M2_Click
 
 		private void btTF_M3_Click(object sender, System.EventArgs e)
 		{
@@ -263,12 +263,12 @@ namespace Athletics
 			btTF_DO.Enabled = false;
 			Work_STOP_START(btTF_M3);
             KamData = "K3"; MerSimul(0);
-		}//btT_M3_Click
+		}//btTF_M3_Click
 
 		private void btTF_ST_Click(object sender, System.EventArgs e)
 		{
 			Store_FL(); btTF_DO.Enabled = true;
-		} //btT_ST_Click		
+		} //btTF_ST_Click		
 
 		private void btTF_DO_Click(object sender, System.EventArgs e)
 		{
@@ -277,17 +277,17 @@ namespace Athletics
 			lbTE_EDM.Text = pNUL;
             if (btTF_DO.Enabled) { PanSet_TE(1, true); } else { PanSet_TE(1, false); }
 			Meas_COMP_Panel();			
-		} //btT_DO_Click
+		} //btTF_DO_Click
 		
 		private void btTFL_HO_Click(object sender, System.EventArgs e)
 		{
 			panMain.BringToFront();
-		} //btF_HO_Click
+		} //btTFL_HO_Click
 		
 		private void btTFL_UP_Click(object sender, System.EventArgs e)
 		{
 			panT_Set.BringToFront();
-		} //btT_UP_Click
+		} //btTFL_UP_Click
 
 		private void btTFL_DO_Click(object sender, System.EventArgs e)
 		{
@@ -296,23 +296,23 @@ namespace Athletics
 			lbTE_EDM.Text = pNUL;
 			SaveLog_TFL_Last(); 
 			Meas_COMP_Panel();						
-		} //btT_DO_Click
+		} //btTFL_DO_Click
 
 		private void btHFL_HO_Click(object sender, System.EventArgs e)
 		{
 			panMain.BringToFront();
-		} //btH_HO_Click
+		} //btHFL_HO_Click
 
 		private void btHFL_UP_Click(object sender, System.EventArgs e)
 		{
 			panH_Set.BringToFront();
-		} //btH_UP_Click
+		} //btHFL_UP_Click
 
 		private void btHF_O_Click(object sender, System.EventArgs e)
 		{
 			lbHF_O_M.Text = pNUL;
             KamData = "HO"; MerSimul(2);						
-		} //btTF_O_Click
+		} //btHF_O_Click
 
 		private void btHF_M1_Click(object sender, System.EventArgs e)
 		{
@@ -327,7 +327,7 @@ namespace Athletics
 			btHF_M2.Enabled = true;
 			Work_STOP_START(btHF_M1);
             KamData = "L1"; MerSimul(0);
-		} //btH_M1_Click
+		} //btHF_M1_Click
 
 		private void btHF_M2_Click(object sender, System.EventArgs e)
 		{
@@ -341,7 +341,7 @@ namespace Athletics
 			btHF_C.Enabled = false;			
 			Work_STOP_START(btHF_M2);
             KamData = "L2"; MerSimul(0);
-		}//btH_M2_Click
+		}//btHF_M2_Click
 
 		private void btHF_C_Click(object sender, System.EventArgs e)
 		{
@@ -358,7 +358,7 @@ namespace Athletics
 		private void btHF_ST_Click(object sender, System.EventArgs e)
 		{			
 			Store_HFL(); btHF_C.Enabled = true; btHF_DO.Enabled = true;
-		} //btH_ST_Click
+		} //btHF_ST_Click
 		
 		private void btHF_DO_Click(object sender, System.EventArgs e)
 		{
@@ -367,13 +367,13 @@ namespace Athletics
 			lbTE_EDM.Text = pNUL;
             if (btHF_DO.Enabled) { PanSet_HJ(true); } else { PanSet_HJ(false); }
 			Meas_COMP_Panel();			
-		} //btH_DO_Click
+		} //btHF_DO_Click
 
 		private void btHF_UP_Click(object sender, System.EventArgs e)
 		{
             if (btHF_DO.Enabled) { PanSet_HJ(true); } else { PanSet_HJ(false); }
 			panH_Set.BringToFront();
-		} //btH_UP_Click
+		} //btHF_UP_Click
 
 		private void btHFL_DO_Click(object sender, System.EventArgs e)
 		{
@@ -418,7 +418,7 @@ namespace Athletics
 		private void txTE_ATID_GotFocus(object sender, System.EventArgs e)
 		{
 			txTE_ATID.SelectAll();
-		} //frTE_GotFocus
+		} //txTE_ATID_GotFocus
 
 		private void btI_NO_Click(object sender, System.EventArgs e)
 		{
@@ -428,7 +428,7 @@ namespace Athletics
 
 		private void frMain_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-		} //frMCL_Closing
+		} //frMain_Closing
 
 		private void timeBattery_Tick(object sender, System.EventArgs e)
 		{
@@ -546,7 +546,7 @@ namespace Athletics
 		{
 			lbPGP_ORM.Text = pNUL;
             KamData = "GO"; MerSimul(2);			
-		} //btT_O_Click
+		} //btPGP_ORM_Click
 		
 		private void btPGP_P1_Click(object sender, System.EventArgs e)
 		{
@@ -557,7 +557,7 @@ namespace Athletics
 			btPGP_P2.Enabled = true;
 			Work_STOP_START(btPGP_P1);
             KamData = "G1"; MerSimul(0); 
-		} //btT_P1_Click
+		} //btPGP_P1_Click
 
 		private void btPGP_P2_Click(object sender, System.EventArgs e)
 		{
@@ -568,7 +568,7 @@ namespace Athletics
 			btPGP_P3.Enabled = true;
 			Work_STOP_START(btPGP_P2);
             KamData = "G2"; MerSimul(0); 
-		} //btT_P2_Click
+		} //btPGP_P2_Click
 
 		private void btPGP_P3_Click(object sender, System.EventArgs e)
 		{
@@ -578,7 +578,7 @@ namespace Athletics
 			btPGP_DO.Enabled = false;
 			Work_STOP_START(btPGP_P3);
             KamData = "G3"; MerSimul(0); 
-		}//btT_P3_Click
+		}//btPGP_P3_Click
 
 		private void btPGP_HO_Click(object sender, System.EventArgs e)
 		{
@@ -608,12 +608,12 @@ namespace Athletics
 		private void btPLA_UP_Click(object sender, System.EventArgs e) // OK Measurement Back
 		{
 			panP_Set.BringToFront();
-		} //btPGP_HO_Click
+		} //btPLA_UP_Click
 
 		private void btPLA_HO_Click(object sender, System.EventArgs e)/// Storno Measurement Back
 		{
 			panMain.BringToFront();
-		} //btPGP_HO_Click		
+		} //btPLA_HO_Click		
 
 		private void btP_PROK_Click(object sender, System.EventArgs e)
 		{
@@ -642,7 +642,7 @@ namespace Athletics
 		private void btE_NO_Click(object sender, System.EventArgs e)
 		{
 			panMain.BringToFront();
-		} //btE_YES_Click
+		} //btE_NO_Click
 
 		#endregion Connection & Exit		
 
